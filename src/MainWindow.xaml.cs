@@ -2,11 +2,10 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Navigation;
-using Microsoft.Practices.Prism.ViewModel;
 using Npgsql;
 using System.Windows.Threading;
 using WpfPostgresql.ViewModel;
-using WpfPostgresql.Model.Databases;
+using static WpfPostgresql.Model.Databases;
 using WpfPostgresql.Model;
 
 namespace WpfPostgresql

@@ -1,7 +1,7 @@
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using WpfPostgresql.Model.Databases;
+using static WpfPostgresql.Model.Databases;
 using WpfPostgresql.ViewModel;
 
 namespace WpfPostgresql

@@ -3,9 +3,9 @@ using System.ComponentModel;
 using System.Linq;
 using System.Windows;
 using Microsoft.Practices.Prism.Commands;
-using WpfPostgresql.Model.Databases;
+using static WpfPostgresql.Model.Databases;
 using System.Collections.ObjectModel;
-using WpfPostgresql.Utils;
+using WpfPostgresql.Model;
 
 namespace WpfPostgresql.ViewModel
 {

@@ -4,7 +4,7 @@ using Microsoft.Practices.Prism.Commands;
 using WpfPostgresql.Model;
 using Npgsql;
 using System.Collections.ObjectModel;
-using WpfPostgresql.Model.Databases;
+using static WpfPostgresql.Model.Databases;
 using System.ComponentModel;
 
 namespace WpfPostgresql.ViewModel

@@ -1,5 +1,6 @@
 using System.Linq;
-using WpfPostgresql.Model.Databases;
+using WpfPostgresql.Model;
+using static WpfPostgresql.Model.Databases;
 using System.ComponentModel;
 using System.Collections.ObjectModel;
 namespace WpfPostgresql.ViewModel

@@ -2,9 +2,9 @@ using System;
 using System.ComponentModel;
 using System.Windows;
 using Microsoft.Practices.Prism.Commands;
-using WpfPostgresql.Model.Databases;
+using static WpfPostgresql.Model.Databases;
 using System.Collections.ObjectModel;
-using WpfPostgresql.Utils;
+using WpfPostgresql.Model;
 
 namespace WpfPostgresql.ViewModel
 {
