@@ -22,6 +22,26 @@ namespace WpfPostgresql.Tests
             Scalar("truncate tovar, magzin, voditel, posilka, magzin_tovar, tovar_posilka, posilka_voditel, posilka_magzin restart identity");
         }
 
+        public static int Shop(string name, string addres)
+        {
+            return Scalar("insert into magzin (name, addres) values ($1, $2) returning id", name, addres);
+        }
+
+        public static int Driver(string name)
+        {
+            return Scalar("insert into voditel (name) values ($1) returning id", name);
+        }
+
+        public static int Goods(string name, int n)
+        {
+            return Scalar("insert into tovar (colichestvo, name, skladid) values ($1, $2, 1) returning id", n, name);
+        }
+
+        public static void PutInShop(int shop, int tovar)
+        {
+            Scalar("insert into magzin_tovar values ($1, $2)", shop, tovar);
+        }
+
         /// <summary>
         /// Runs sql with the values as $1, $2, ... and returns the first column of the first row,
         /// such as the ID of "insert ... returning id".

@@ -43,9 +43,8 @@ namespace WpfPostgresql.Tests
         public void DeletingGoodsThatStandInAShopFails()
         {
             Db.Empty();
-            int shop = Db.Scalar("insert into magzin (name, addres) values ($1, $2) returning id", "Магазин", "Адрес");
-            int tovar = Db.Scalar("insert into tovar (colichestvo, name, skladid) values ($1, $2, 1) returning id", 1, "Соль");
-            Db.Scalar("insert into magzin_tovar values ($1, $2)", shop, tovar);
+            int tovar = Db.Goods("Соль", 1);
+            Db.PutInShop(Db.Shop("Магазин", "Адрес"), tovar);
 
             Assert.Throws<PostgresException>(() => Databases.DeleteTovarById(tovar));
             Assert.Single(new SkladViewModel().Tovars);

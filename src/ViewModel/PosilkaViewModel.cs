@@ -13,7 +13,7 @@ namespace WpfPostgresql.ViewModel
     /// Screen for making up one shipment: goods move from Tovars to TovarsTemp, then Send records
     /// them with the chosen shop and driver.
     /// </summary>
-    class PosilkaViewModel: SkladViewModel
+    class PosilkaViewModel: SkladViewModel, INotifyPropertyChanged
     {
         private ObservableCollection<Tovar> _tovarsTemp;
         private Tovar _selectedTovar;
@@ -148,16 +148,19 @@ namespace WpfPostgresql.ViewModel
         }
 
         /// <summary>
-        /// Drops the item from the pending list only; it is not put back into Tovars.
+        /// Takes the item out of the pending list and puts it back into Tovars, so it can be
+        /// picked again.
         /// </summary>
         private void DelTovar(Tovar tovar)
         {
-            TovarsTemp.Remove(tovar);
+            if (TovarsTemp.Remove(tovar))
+                Tovars.Add(tovar);
         }
         #endregion
         #region Заранее созданные команды
         /// <summary>
-        /// Hides the base class event; RaisePropertyChanged here fires this one, not the base one.
+        /// Hides the base class event; RaisePropertyChanged here fires this one, and the class names
+        /// INotifyPropertyChanged again so that WPF listens to this one, not the base one.
         /// </summary>
         public new event PropertyChangedEventHandler PropertyChanged;
 
