@@ -1,7 +1,9 @@
 using System;
+using System.Linq;
 using System.Reflection;
 using Npgsql;
 using WpfPostgresql.Model;
+using WpfPostgresql.ViewModel;
 using Xunit;
 
 // There is one database, so test classes must not run at the same time.
@@ -40,6 +42,19 @@ namespace WpfPostgresql.Tests
         public static void PutInShop(int shop, int tovar)
         {
             Scalar("insert into magzin_tovar values ($1, $2)", shop, tovar);
+        }
+
+        /// <summary>
+        /// Sends one free goods item to the shop with the driver, as a user does on PosilkaPage.
+        /// </summary>
+        public static void SendParcel(string goods, int shop, int driver)
+        {
+            var vm = new PosilkaViewModel();
+            vm.SelectedTovar = vm.Tovars.Single(t => t.Name == goods);
+            vm.SelectedMagaz = vm.Magazins.Single(m => m.ID == shop);
+            vm.SelectedVoditel = vm.Voditels.Single(v => v.ID == driver);
+            vm.AddCommand.Execute(null);
+            vm.SendCommand.Execute(null);
         }
 
         /// <summary>
