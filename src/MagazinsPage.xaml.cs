@@ -18,8 +18,9 @@ namespace WpfPostgresql
 
         private void AcceptBtnClick(object sender, RoutedEventArgs e)
         {
-            // Null when the page is not hosted in a navigation frame. This button only navigates
-            // back.
+            // Null when the page is not hosted in a navigation frame. Click runs before the
+            // button's AcceptCommand accepts the parcel; going back lets the next visit load fresh
+            // lists.
             if (NavigationService != null)
                 NavigationService.GoBack();
         }

@@ -12,7 +12,7 @@ namespace WpfPostgresql.ViewModel
     /// <summary>
     /// Warehouse loading from the base constructor runs before this constructor body.
     /// </summary>
-    class MagazinsViewModel : SkladViewModel
+    class MagazinsViewModel : SkladViewModel, INotifyPropertyChanged
     {
         private ObservableCollection<Posilka> _posilkas;
         private ObservableCollection<Tovar> _tovarInMagazs;
@@ -178,6 +178,7 @@ namespace WpfPostgresql.ViewModel
             if(Posilkas.Count>0)
             {
                 TovarInPosilka = new ObservableCollection<Tovar>(Databases.GetTovarListByPosilkaId(SelectdPosilka.ID));
+                RaisePropertyChanged("TovarInPosilka");
                 RefreshPosilkaInfo();
             }
         }
