@@ -69,7 +69,7 @@ namespace WpfPostgresql.Tests
                 var command = new NpgsqlCommand(sql, connection);
                 foreach (var value in values)
                     command.Parameters.Add(new NpgsqlParameter { Value = value });
-                return Convert.ToInt32(command.ExecuteScalar() ?? 0);
+                return Convert.ToInt32(command.ExecuteScalar());
             }
         }
     }
