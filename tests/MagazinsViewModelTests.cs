@@ -33,7 +33,13 @@ namespace WpfPostgresql.Tests
             Assert.Contains("TovarInMagazs", heard);
             Assert.Contains("TovarInPosilka", heard);
 
+            // The list clears its selection while parcels are left, then picks the parcel again.
+            vm.SelectdPosilka = null;
+            vm.SelectdPosilka = vm.Posilkas.Single();
             vm.AcceptCommand.Execute(null);
+            Assert.Empty(vm.Posilkas);
+            Assert.Null(vm.SelectdPosilka);
+            Assert.Equal(new[] { "Соль", "Хлеб" }, vm.TovarInMagazs.Select(t => t.Name));
             Assert.Equal(new[] { "Соль", "Хлеб" }, Databases.GetTovarListByMagazId(second, vm).Select(t => t.Name));
             Assert.Empty(Databases.GetPosilks());
             Assert.Equal(0, Db.Scalar("select (select count(*) from tovar_posilka) + (select count(*) from posilka_magzin) + (select count(*) from posilka_voditel)"));

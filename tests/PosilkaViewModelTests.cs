@@ -39,6 +39,7 @@ namespace WpfPostgresql.Tests
 
             vm.AddCommand.Execute(null);
             vm.SendCommand.Execute(null);
+            Assert.Empty(vm.TovarsTemp);
             int posilka = Databases.GetPosilks().Single().ID;
             Assert.Equal(new[] { "Хлеб" }, Databases.GetTovarListByPosilkaId(posilka).Select(t => t.Name));
             Assert.Equal(shop, Databases.GetMagazinlByPosilkaId(posilka).ID);

@@ -29,6 +29,9 @@ namespace WpfPostgresql.Tests
             Assert.Equal(new[] { "Молоко" }, vm.TovarFromPosilka.Select(t => t.Name));
             Assert.Equal("Петров", vm.SelectedVoditelName);
             Assert.Equal("Магазин 2 ул. Мира, 2", vm.SelectedMagazName);
+
+            // The list clears its selection.
+            vm.SelectedPosilka = null;
         }
 
         [Fact]

@@ -60,7 +60,7 @@ namespace WpfPostgresql.ViewModel
         public Posilka SelectdPosilka
         {
             get { return _selectedPosilka; }
-            // A non-null value is required, because RefreshPosilkaInfo reads its ID.
+            // Null, as when the list clears its selection, reloads only the shop's goods.
             set
             {
                 _selectedPosilka = value;
@@ -165,7 +165,9 @@ namespace WpfPostgresql.ViewModel
                 Databases.AddMagzinTovar(mt);
             }
             Databases.DeletePosilkaByPosilkaID(SelectdPosilka);
-            
+            // The setter reloads the shop's goods and the next parcel's info, if one is left.
+            Posilkas = new ObservableCollection<Posilka>(Databases.GetPosilks());
+            SelectdPosilka = Posilkas.FirstOrDefault();
         }
 
 
@@ -173,9 +175,8 @@ namespace WpfPostgresql.ViewModel
         {
             TovarInMagazs = new ObservableCollection<Tovar>(Databases.GetTovarListByMagazId(SelectedMagazs.ID, this));
             RaisePropertyChanged("TovarInMagazs");
-            // The Posilkas check does not cover a null SelectdPosilka. Loading TovarInPosilka also
-            // updates the parcel's shop and driver.
-            if(Posilkas.Count>0)
+            // Loading TovarInPosilka also updates the parcel's shop and driver.
+            if(Posilkas.Count>0 && SelectdPosilka != null)
             {
                 TovarInPosilka = new ObservableCollection<Tovar>(Databases.GetTovarListByPosilkaId(SelectdPosilka.ID));
                 RaisePropertyChanged("TovarInPosilka");
@@ -185,6 +186,8 @@ namespace WpfPostgresql.ViewModel
 
         public void RefreshPosilkaInfo()
         {
+            if (SelectdPosilka == null)
+                return;
             MagazPosilki = Databases.GetMagazinlByPosilkaId(SelectdPosilka.ID);
             VoditelPosilki = Databases.GetVoditelByPosilkaId(SelectdPosilka.ID);
             

@@ -112,7 +112,7 @@ namespace WpfPostgresql.ViewModel
         /// <summary>
         /// The shipment row comes first because its ID links it to every item, the shop and the
         /// driver. With TovarsTemp empty, a shipment is still recorded with shop and driver but no
-        /// goods.
+        /// goods. The sent goods leave the pending list, so a second press does not send them again.
         /// </summary>
         private void Send()
         {
@@ -135,6 +135,7 @@ namespace WpfPostgresql.ViewModel
             pV.PosilkaID = posilkaID;
             pV.VoditelID = this.SelectedVoditel.ID;
             Databases.AddPosilkaVoditel(pV);
+            TovarsTemp.Clear();
         }
         #endregion
         #region Команда удаления из списка назначенных

@@ -81,6 +81,9 @@ namespace WpfPostgresql.ViewModel
         }
         public void Referesh()
         {
+            // Nothing to load when the list clears its selection.
+            if (SelectedPosilka == null)
+                return;
             TovarFromPosilka = new ObservableCollection<Tovar>(Databases.GetTovarListByPosilkaId(SelectedPosilka.ID));
             SelectedVoditelName = Databases.GetVoditelByPosilkaId(SelectedPosilka.ID).Name;
             Magaz magaz = Databases.GetMagazinlByPosilkaId(SelectedPosilka.ID);
