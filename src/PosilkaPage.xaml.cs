@@ -17,8 +17,8 @@ namespace WpfPostgresql
         }
 
         /// <summary>
-        /// Any exception while building the view model is reported as no free goods in stock. The
-        /// page navigates back before the message box shows.
+        /// An empty list while building the view model is reported as no free goods in stock, any
+        /// other error by its own message. The page navigates back before the message box shows.
         /// </summary>
         private void PageLoaded(object sender, RoutedEventArgs e)
         {
@@ -26,12 +26,12 @@ namespace WpfPostgresql
             {
                 DataContext = new WpfPostgresql.ViewModel.PosilkaViewModel();
             }
-            catch (Exception)
+            catch (Exception ex)
             {
 
                 if (NavigationService != null) NavigationService.GoBack();
 
-               MessageBox.Show("Нет свободного товара на складе!");
+               MessageBox.Show(ex is InvalidOperationException ? "Нет свободного товара на складе!" : ex.Message);
             }
         }
 

@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Windows;
 using Microsoft.Practices.Prism.Commands;
+using Npgsql;
 using static WpfPostgresql.Model.Databases;
 using System.Collections.ObjectModel;
 using WpfPostgresql.Model;
@@ -92,13 +93,13 @@ namespace WpfPostgresql.ViewModel
         
         private void DelTovar(Tovar tovar)
         {
-            // Any failure here is reported as the item still being in a shop.
+            // Only the item still being in a shop gets this message; any other failure shows its own.
             try{
             Databases.DeleteTovarById(tovar.ID);
             tovar.ParentVm.GetTovars();
             }catch(Exception e)
             {
-                MessageBox.Show("Удаляемый товар находиться в магазине! (удалите его из магазина) ");
+                MessageBox.Show(e is PostgresException p && p.TableName == "magzin_tovar" ? "Удаляемый товар находиться в магазине! (удалите его из магазина) " : e.Message);
             }
 
         }
