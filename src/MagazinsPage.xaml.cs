@@ -29,12 +29,12 @@ namespace WpfPostgresql
         {
             // Assigning ItemsSource directly replaces the XAML binding with the collection current
             // at this moment.
-            TovarList.ItemsSource = ((MagazinsViewModel)DataContext).TovarInMagazs;
+            TovarList.ItemsSource = ((MagazinsViewModel)DataContext).TovarInMagaz;
         }
 
         private void ButtonClick(object sender, RoutedEventArgs e)
         {
-            TovarList.ItemsSource = ((MagazinsViewModel)DataContext).TovarInMagazs;
+            TovarList.ItemsSource = ((MagazinsViewModel)DataContext).TovarInMagaz;
         }
     }
 }

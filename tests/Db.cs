@@ -17,7 +17,7 @@ namespace WpfPostgresql.Tests
     static class Db
     {
         private static readonly string Connection = (string)typeof(Databases)
-            .GetField("Connetction", BindingFlags.NonPublic | BindingFlags.Static).GetRawConstantValue();
+            .GetField("Connection", BindingFlags.NonPublic | BindingFlags.Static).GetRawConstantValue();
 
         public static void Empty()
         {

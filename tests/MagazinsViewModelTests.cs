@@ -22,26 +22,26 @@ namespace WpfPostgresql.Tests
             var vm = new MagazinsViewModel();
             var heard = new List<string>();
             ((INotifyPropertyChanged)vm).PropertyChanged += (sender, e) => heard.Add(e.PropertyName);
-            Assert.Equal(first, vm.SelectedMagazs.ID);
-            Assert.Empty(vm.TovarInMagazs);
+            Assert.Equal(first, vm.SelectedMagaz.ID);
+            Assert.Empty(vm.TovarInMagaz);
             Assert.Equal("Хлеб", vm.TovarInPosilka.Single().Name);
             Assert.Equal("Магазин 2", vm.MagazPosilki.Name);
             Assert.Equal("Иванов", vm.VoditelPosilki.Name);
 
-            vm.SelectedMagazs = vm.Magazs.Single(m => m.ID == second);
-            Assert.Equal(new[] { "Соль" }, vm.TovarInMagazs.Select(t => t.Name));
-            Assert.Contains("TovarInMagazs", heard);
+            vm.SelectedMagaz = vm.Magazs.Single(m => m.ID == second);
+            Assert.Equal(new[] { "Соль" }, vm.TovarInMagaz.Select(t => t.Name));
+            Assert.Contains("TovarInMagaz", heard);
             Assert.Contains("TovarInPosilka", heard);
 
             // The list clears its selection while parcels are left, then picks the parcel again.
-            vm.SelectdPosilka = null;
-            vm.SelectdPosilka = vm.Posilkas.Single();
+            vm.SelectedPosilka = null;
+            vm.SelectedPosilka = vm.Posilkas.Single();
             vm.AcceptCommand.Execute(null);
             Assert.Empty(vm.Posilkas);
-            Assert.Null(vm.SelectdPosilka);
-            Assert.Equal(new[] { "Соль", "Хлеб" }, vm.TovarInMagazs.Select(t => t.Name));
+            Assert.Null(vm.SelectedPosilka);
+            Assert.Equal(new[] { "Соль", "Хлеб" }, vm.TovarInMagaz.Select(t => t.Name));
             Assert.Equal(new[] { "Соль", "Хлеб" }, Databases.GetTovarListByMagazId(second, vm).Select(t => t.Name));
-            Assert.Empty(Databases.GetPosilks());
+            Assert.Empty(Databases.GetPosilkas());
             Assert.Equal(0, Db.Scalar("select (select count(*) from tovar_posilka) + (select count(*) from posilka_magzin) + (select count(*) from posilka_voditel)"));
         }
 
@@ -54,16 +54,16 @@ namespace WpfPostgresql.Tests
             Db.PutInShop(shop, Db.Goods("Хлеб", 2));
 
             var vm = new MagazinsViewModel();
-            var salt = vm.TovarInMagazs[0];
+            var salt = vm.TovarInMagaz[0];
             salt.ParentMagazVm.SubtractCommand.Execute(salt);
-            Assert.Equal(new[] { 4, 2 }, vm.TovarInMagazs.Select(t => t.N));
+            Assert.Equal(new[] { 4, 2 }, vm.TovarInMagaz.Select(t => t.N));
 
             // DelTovar shows a MessageBox on failure, which can't run here: these are its calls.
-            var bread = vm.TovarInMagazs[1];
+            var bread = vm.TovarInMagaz[1];
             Databases.DeleteTovarInMagazinById(bread.ID);
             Databases.DeleteTovarById(bread.ID);
             bread.ParentMagazVm.Refresh();
-            Assert.Equal(new[] { "Соль" }, vm.TovarInMagazs.Select(t => t.Name));
+            Assert.Equal(new[] { "Соль" }, vm.TovarInMagaz.Select(t => t.Name));
             Assert.Equal(new[] { "Соль" }, Databases.GetTovarList(vm).Select(t => t.Name));
         }
     }

@@ -40,9 +40,9 @@ namespace WpfPostgresql.Tests
             vm.AddCommand.Execute(null);
             vm.SendCommand.Execute(null);
             Assert.Empty(vm.TovarsTemp);
-            int posilka = Databases.GetPosilks().Single().ID;
+            int posilka = Databases.GetPosilkas().Single().ID;
             Assert.Equal(new[] { "Хлеб" }, Databases.GetTovarListByPosilkaId(posilka).Select(t => t.Name));
-            Assert.Equal(shop, Databases.GetMagazinlByPosilkaId(posilka).ID);
+            Assert.Equal(shop, Databases.GetMagazinByPosilkaId(posilka).ID);
             Assert.Equal(driver, Databases.GetVoditelByPosilkaId(posilka).ID);
         }
 

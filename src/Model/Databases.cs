@@ -11,7 +11,7 @@ namespace WpfPostgresql.Model
         /// Every method opens a fresh connection with this string and closes it before returning.
         /// No connection is shared between calls.
         /// </summary>
-        private const string Connetction = "Server=127.0.0.1;Port=5432;User Id=postgres;Password=<PASSWORD>;Database=kursovik;";
+        private const string Connection = "Server=127.0.0.1;Port=5432;User Id=postgres;Password=<PASSWORD>;Database=kursovik;";
 
         /// <summary>
         /// One stock item as stored in tovar. N is the quantity. Only one of the two parent view
@@ -40,7 +40,7 @@ namespace WpfPostgresql.Model
         {
             public int ID { get; set; }
             public string Name { get; set; }
-            public string Addres { get; set; }
+            public string Address { get; set; }
         }
 
         public class Posilka
@@ -94,7 +94,7 @@ namespace WpfPostgresql.Model
         public static List<Tovar> GetTovarList(SkladViewModel parentVm)
         {
             var list = new List<Tovar>();
-            var connection = new NpgsqlConnection(Connetction);
+            var connection = new NpgsqlConnection(Connection);
             connection.Open();
             // Open sits before the try, so if it fails there is nothing to close. Once the
             // connection is open, the finally block closes it even when reading throws.
@@ -132,7 +132,7 @@ namespace WpfPostgresql.Model
         public static List<Tovar> GetTovarListWithoutAddedInMagaz(SkladViewModel parentVm)
         {
             var list = new List<Tovar>();
-            var connection = new NpgsqlConnection(Connetction);
+            var connection = new NpgsqlConnection(Connection);
             connection.Open();
             var command = new NpgsqlCommand("select * from tovar where id not in (select tovarid from magzin_tovar) order by name", connection);
             try
@@ -163,7 +163,7 @@ namespace WpfPostgresql.Model
         /// </summary>
         public static void AddTovar(Tovar post)
         {
-            var connection = new NpgsqlConnection(Connetction);
+            var connection = new NpgsqlConnection(Connection);
             connection.Open();
             NpgsqlCommand command = new NpgsqlCommand("insert into tovar (colichestvo, name, skladid) values(" + post.N + ",@name," + post.SkladID + ")", connection);
             command.Parameters.AddWithValue("@name", post.Name ?? string.Empty);
@@ -185,7 +185,7 @@ namespace WpfPostgresql.Model
         /// </summary>
         public static void DeleteTovarById(int id)
         {
-            var connection = new NpgsqlConnection(Connetction);
+            var connection = new NpgsqlConnection(Connection);
             connection.Open();
             NpgsqlCommand command = new NpgsqlCommand("delete from tovar where(id = " + id + ")", connection);
             try
@@ -205,7 +205,7 @@ namespace WpfPostgresql.Model
         /// </summary>
         public static void DeleteTovarInMagazinById(int id)
         {
-            var connection = new NpgsqlConnection(Connetction);
+            var connection = new NpgsqlConnection(Connection);
             connection.Open();
             NpgsqlCommand command = new NpgsqlCommand("delete from magzin_tovar where(tovarid = " + id + ")", connection);
             try
@@ -228,7 +228,7 @@ namespace WpfPostgresql.Model
         /// </summary>
         public static void AddColTovarById(int id, int col)
         {
-            var connection = new NpgsqlConnection(Connetction);
+            var connection = new NpgsqlConnection(Connection);
             connection.Open();
             NpgsqlCommand command = new NpgsqlCommand("UPDATE tovar SET colichestvo = colichestvo+" + col + " WHERE id = " + id, connection);
             try
@@ -246,7 +246,7 @@ namespace WpfPostgresql.Model
         public static List<Magaz> GetMagazList()
         {
             var list = new List<Magaz>();
-            var connection = new NpgsqlConnection(Connetction);
+            var connection = new NpgsqlConnection(Connection);
             connection.Open();
             var command = new NpgsqlCommand("select * from magzin order by name", connection);
             try
@@ -260,7 +260,7 @@ namespace WpfPostgresql.Model
                     {
                         ID = (int)dr[0],
                         Name = (string)dr[1],
-                        Addres = (string)dr[2],
+                        Address = (string)dr[2],
                     });
                 }
             }
@@ -276,7 +276,7 @@ namespace WpfPostgresql.Model
         public static List<Voditel> GetVoditelList()
         {
             var list = new List<Voditel>();
-            var connection = new NpgsqlConnection(Connetction);
+            var connection = new NpgsqlConnection(Connection);
             connection.Open();
             var command = new NpgsqlCommand("select * from voditel order by name", connection);
             try
@@ -303,9 +303,9 @@ namespace WpfPostgresql.Model
         /// Adding the same goods to the same parcel twice inserts a second row unless the table
         /// forbids it. This method does not check.
         /// </summary>
-        public static void AddtovarPosilka(TovarPosilka post)
+        public static void AddTovarPosilka(TovarPosilka post)
         {
-            var connection = new NpgsqlConnection(Connetction);
+            var connection = new NpgsqlConnection(Connection);
             connection.Open();
             NpgsqlCommand command = new NpgsqlCommand("insert into tovar_posilka (tovarid, posilkaid) values(" + post.TovarID + "," + post.PosilkaID + ")", connection);
             try
@@ -326,7 +326,7 @@ namespace WpfPostgresql.Model
         public static List<Tovar> GetTovarListByPosilkaId(int id)
         {
             var list = new List<Tovar>();
-            var connection = new NpgsqlConnection(Connetction);
+            var connection = new NpgsqlConnection(Connection);
             connection.Open();
             var command = new NpgsqlCommand("select * from tovar where id in (select tovarid from tovar_posilka where posilkaid = " + id + ")", connection);
             try
@@ -356,7 +356,7 @@ namespace WpfPostgresql.Model
         /// </summary>
         public static void DeleteTovarPosilkaByPosilkaID(int id)
         {
-            var connection = new NpgsqlConnection(Connetction);
+            var connection = new NpgsqlConnection(Connection);
             connection.Open();
             NpgsqlCommand command = new NpgsqlCommand("delete from tovar_posilka where posilkaID = " + id , connection);
             try
@@ -375,10 +375,10 @@ namespace WpfPostgresql.Model
         /// Goods returned here belong to the shop view, so ParentMagazVm is set and ParentVm stays
         /// null.
         /// </summary>
-        public static List<Tovar> GetTovarListByMagazId(int id, MagazinsViewModel skladViewModel)
+        public static List<Tovar> GetTovarListByMagazId(int id, MagazinsViewModel parentMagazVm)
         {
             var list = new List<Tovar>();
-            var connection = new NpgsqlConnection(Connetction);
+            var connection = new NpgsqlConnection(Connection);
             connection.Open();
             var command =
                 new NpgsqlCommand("select * from tovar " +
@@ -391,7 +391,7 @@ namespace WpfPostgresql.Model
                 {
                     list.Add(new Tovar
                     {
-                        ParentMagazVm = skladViewModel,
+                        ParentMagazVm = parentMagazVm,
                         ID = (int)dr[0],
                         N = (int)dr[1],
                         Name = (string)dr[2],
@@ -414,7 +414,7 @@ namespace WpfPostgresql.Model
         public static int CreateNewPosilka()
         {
             int id = 0;
-            var connection = new NpgsqlConnection(Connetction);
+            var connection = new NpgsqlConnection(Connection);
             connection.Open();
             var command =
                 new NpgsqlCommand("insert into posilka (name) values('aaas') returning id", connection);
@@ -438,10 +438,10 @@ namespace WpfPostgresql.Model
         /// Parcels are sorted by ID, and because IDs are generated on insert, this gives creation
         /// order.
         /// </summary>
-        public static List<Posilka> GetPosilks()
+        public static List<Posilka> GetPosilkas()
         {
             var list = new List<Posilka>();
-            var connection = new NpgsqlConnection(Connetction);
+            var connection = new NpgsqlConnection(Connection);
             connection.Open();
             var command =
                 new NpgsqlCommand("select * from posilka order by id", connection);
@@ -475,7 +475,7 @@ namespace WpfPostgresql.Model
             DeleteTovarPosilkaByPosilkaID(posilka.ID);
             DeletePosilkaVoditelByPosilkaID(posilka.ID);
             DeletePosilkaMagzinByPosilkaID(posilka.ID);
-            var connection = new NpgsqlConnection(Connetction);
+            var connection = new NpgsqlConnection(Connection);
             connection.Open();
             NpgsqlCommand command = new NpgsqlCommand("delete from posilka where id = " + posilka.ID, connection);
             try
@@ -495,7 +495,7 @@ namespace WpfPostgresql.Model
         /// </summary>
         public static void AddPosilkaVoditel(PosilkaVoditel post)
         {
-            var connection = new NpgsqlConnection(Connetction);
+            var connection = new NpgsqlConnection(Connection);
             connection.Open();
             NpgsqlCommand command = new NpgsqlCommand("insert into posilka_voditel (posilkaid, voditelid) values(" + post.PosilkaID + "," + post.VoditelID + ")", connection);
             try
@@ -516,7 +516,7 @@ namespace WpfPostgresql.Model
         public static Voditel GetVoditelByPosilkaId(int id)
         {
             Voditel voditel = null;
-            var connection = new NpgsqlConnection(Connetction);
+            var connection = new NpgsqlConnection(Connection);
             connection.Open();
             var command = new NpgsqlCommand("select * from voditel where id in(select voditelid from posilka_voditel where posilkaid = " + id + ")", connection);
             try
@@ -540,7 +540,7 @@ namespace WpfPostgresql.Model
 
         public static void DeletePosilkaVoditelByPosilkaID(int id)
         {
-            var connection = new NpgsqlConnection(Connetction);
+            var connection = new NpgsqlConnection(Connection);
             connection.Open();
             NpgsqlCommand command = new NpgsqlCommand("delete from posilka_voditel where posilkaID = " + id, connection);
             try
@@ -560,7 +560,7 @@ namespace WpfPostgresql.Model
         /// </summary>
         public static void AddPosilkaMagazin(PosilkaMagazin post)
         {
-            var connection = new NpgsqlConnection(Connetction);
+            var connection = new NpgsqlConnection(Connection);
             connection.Open();
             NpgsqlCommand command = new NpgsqlCommand("insert into posilka_magzin (posilkaid, magzinid) values(" + post.PosilkaID + "," + post.MagazinID + ")", connection);
             try
@@ -578,10 +578,10 @@ namespace WpfPostgresql.Model
         /// Like the driver lookup, the last matching shop wins and the result is null when the
         /// parcel has no shop link.
         /// </summary>
-        public static Magaz GetMagazinlByPosilkaId(int id)
+        public static Magaz GetMagazinByPosilkaId(int id)
         {
             Magaz m = null;
-            var connection = new NpgsqlConnection(Connetction);
+            var connection = new NpgsqlConnection(Connection);
             connection.Open();
             var command =
                 new NpgsqlCommand("select * from magzin where id in(select magzinid from posilka_magzin where posilkaid = " + id +
@@ -595,7 +595,7 @@ namespace WpfPostgresql.Model
                     {
                         ID = (int)dr[0],
                         Name = (string)dr[1],
-                        Addres = (string)dr[2],
+                        Address = (string)dr[2],
                     };
                 }
             }
@@ -608,7 +608,7 @@ namespace WpfPostgresql.Model
 
         public static void DeletePosilkaMagzinByPosilkaID(int id)
         {
-            var connection = new NpgsqlConnection(Connetction);
+            var connection = new NpgsqlConnection(Connection);
             connection.Open();
             NpgsqlCommand command = new NpgsqlCommand("delete from posilka_magzin where posilkaID = " + id, connection);
             try
@@ -628,7 +628,7 @@ namespace WpfPostgresql.Model
         /// </summary>
         public static void AddMagzinTovar(MagzinTovar post)
         {
-            var connection = new NpgsqlConnection(Connetction);
+            var connection = new NpgsqlConnection(Connection);
             connection.Open();
             NpgsqlCommand command = new NpgsqlCommand("insert  into magzin_tovar values (" + post.MagazinID + "," + post.TovarID + ")", connection);
             try

@@ -15,10 +15,10 @@ namespace WpfPostgresql.ViewModel
     class MagazinsViewModel : SkladViewModel, INotifyPropertyChanged
     {
         private ObservableCollection<Posilka> _posilkas;
-        private ObservableCollection<Tovar> _tovarInMagazs;
+        private ObservableCollection<Tovar> _tovarInMagaz;
         private Voditel _voditelPosilki;
         private Magaz _magazPosilki;
-        private Magaz _selectedMagazs;
+        private Magaz _selectedMagaz;
         private Posilka _selectedPosilka;
 
         public ObservableCollection<Posilka> Posilkas
@@ -28,10 +28,10 @@ namespace WpfPostgresql.ViewModel
         }
         public ObservableCollection<Magaz> Magazs { get; set; }
         public ObservableCollection<Tovar> TovarInPosilka { get; set; }
-        public ObservableCollection<Tovar> TovarInMagazs
+        public ObservableCollection<Tovar> TovarInMagaz
         {
-            get { return _tovarInMagazs; }
-            set { _tovarInMagazs = value; RaisePropertyChanged("TovarInMagazs"); }
+            get { return _tovarInMagaz; }
+            set { _tovarInMagaz = value; RaisePropertyChanged("TovarInMagaz"); }
         }
         public Voditel VoditelPosilki
         {
@@ -44,27 +44,27 @@ namespace WpfPostgresql.ViewModel
             set { _magazPosilki = value; RaisePropertyChanged("MagazPosilki"); }
         }
 
-        public Magaz SelectedMagazs
+        public Magaz SelectedMagaz
         {
-            get { return _selectedMagazs; }
+            get { return _selectedMagaz; }
             // Setting this reloads the shop's goods at once. Refresh reads Posilkas, so Posilkas
             // must already be loaded.
             set
             {
-                _selectedMagazs = value;
+                _selectedMagaz = value;
                 Refresh();
-                RaisePropertyChanged("SelectedMagazs");
+                RaisePropertyChanged("SelectedMagaz");
             }
         } 
 
-        public Posilka SelectdPosilka
+        public Posilka SelectedPosilka
         {
             get { return _selectedPosilka; }
             // Null, as when the list clears its selection, reloads only the shop's goods.
             set
             {
                 _selectedPosilka = value;
-                RaisePropertyChanged("SelectdPosilka");
+                RaisePropertyChanged("SelectedPosilka");
                 RefreshPosilkaInfo();
                 Refresh();
             }
@@ -89,15 +89,15 @@ namespace WpfPostgresql.ViewModel
             {
                 // The field is set directly because the property setter calls Refresh, and
                 // Posilkas is still null at this point.
-                _selectedMagazs = Magazs.First();
-                _tovarInMagazs = new ObservableCollection<Tovar>(Databases.GetTovarListByMagazId(_selectedMagazs.ID,this));
+                _selectedMagaz = Magazs.First();
+                _tovarInMagaz = new ObservableCollection<Tovar>(Databases.GetTovarListByMagazId(_selectedMagaz.ID,this));
             }
-            Posilkas = new ObservableCollection<Posilka>(Databases.GetPosilks());
+            Posilkas = new ObservableCollection<Posilka>(Databases.GetPosilkas());
             if (Posilkas.Count > 0)
             {
                 // Goes through the setter so the parcel info and both lists load. Refresh then
                 // needs a selected shop.
-                SelectdPosilka = Posilkas.First();
+                SelectedPosilka = Posilkas.First();
             }
         }
 
@@ -151,34 +151,34 @@ namespace WpfPostgresql.ViewModel
 
         private void Accept()
         {
-            if (SelectdPosilka == null)
+            if (SelectedPosilka == null)
                 return;
             // The goods are read while the parcel still exists. A parcel with no goods adds no
             // links but is still deleted.
-            var listTov = Databases.GetTovarListByPosilkaId(SelectdPosilka.ID);
+            var listTov = Databases.GetTovarListByPosilkaId(SelectedPosilka.ID);
             foreach(Tovar t in listTov)
             {
                 var mt = new MagzinTovar();
-                // SelectedMagazs must be non-null here.
-                mt.MagazinID = SelectedMagazs.ID;
+                // SelectedMagaz must be non-null here.
+                mt.MagazinID = SelectedMagaz.ID;
                 mt.TovarID = t.ID;
                 Databases.AddMagzinTovar(mt);
             }
-            Databases.DeletePosilkaByPosilkaID(SelectdPosilka);
+            Databases.DeletePosilkaByPosilkaID(SelectedPosilka);
             // The setter reloads the shop's goods and the next parcel's info, if one is left.
-            Posilkas = new ObservableCollection<Posilka>(Databases.GetPosilks());
-            SelectdPosilka = Posilkas.FirstOrDefault();
+            Posilkas = new ObservableCollection<Posilka>(Databases.GetPosilkas());
+            SelectedPosilka = Posilkas.FirstOrDefault();
         }
 
 
         public void Refresh()
         {
-            TovarInMagazs = new ObservableCollection<Tovar>(Databases.GetTovarListByMagazId(SelectedMagazs.ID, this));
-            RaisePropertyChanged("TovarInMagazs");
+            TovarInMagaz = new ObservableCollection<Tovar>(Databases.GetTovarListByMagazId(SelectedMagaz.ID, this));
+            RaisePropertyChanged("TovarInMagaz");
             // Loading TovarInPosilka also updates the parcel's shop and driver.
-            if(Posilkas.Count>0 && SelectdPosilka != null)
+            if(Posilkas.Count>0 && SelectedPosilka != null)
             {
-                TovarInPosilka = new ObservableCollection<Tovar>(Databases.GetTovarListByPosilkaId(SelectdPosilka.ID));
+                TovarInPosilka = new ObservableCollection<Tovar>(Databases.GetTovarListByPosilkaId(SelectedPosilka.ID));
                 RaisePropertyChanged("TovarInPosilka");
                 RefreshPosilkaInfo();
             }
@@ -186,10 +186,10 @@ namespace WpfPostgresql.ViewModel
 
         public void RefreshPosilkaInfo()
         {
-            if (SelectdPosilka == null)
+            if (SelectedPosilka == null)
                 return;
-            MagazPosilki = Databases.GetMagazinlByPosilkaId(SelectdPosilka.ID);
-            VoditelPosilki = Databases.GetVoditelByPosilkaId(SelectdPosilka.ID);
+            MagazPosilki = Databases.GetMagazinByPosilkaId(SelectedPosilka.ID);
+            VoditelPosilki = Databases.GetVoditelByPosilkaId(SelectedPosilka.ID);
             
             
         }

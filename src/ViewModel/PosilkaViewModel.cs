@@ -123,7 +123,7 @@ namespace WpfPostgresql.ViewModel
                 TP = new TovarPosilka();
                 TP.PosilkaID = posilkaID;
                 TP.TovarID = tovar.ID;
-                Databases.AddtovarPosilka(TP);
+                Databases.AddTovarPosilka(TP);
             }
 
             PosilkaMagazin pM = new PosilkaMagazin();

@@ -62,34 +62,34 @@ namespace WpfPostgresql.ViewModel
                 _selectedPosilka = value;
                 RaisePropertyChanged("SelectedPosilka");
                 // Every new selection reloads goods, driver and shop from the database.
-                Referesh();
+                Refresh();
             }
         }
         public PosilkasListViewModel()
         {
           
-            Posilkas = new ObservableCollection<Posilka>(Databases.GetPosilks());
+            Posilkas = new ObservableCollection<Posilka>(Databases.GetPosilkas());
             if (Posilkas.Count != 0)
             {
                 // Sets the field, so no change notice fires before the details load. With no
                 // parcels nothing is selected and the details stay null.
                 _selectedPosilka = Posilkas.First();
-                Referesh();
+                Refresh();
 
             }
             
         }
-        public void Referesh()
+        public void Refresh()
         {
             // Nothing to load when the list clears its selection.
             if (SelectedPosilka == null)
                 return;
             TovarFromPosilka = new ObservableCollection<Tovar>(Databases.GetTovarListByPosilkaId(SelectedPosilka.ID));
             SelectedVoditelName = Databases.GetVoditelByPosilkaId(SelectedPosilka.ID).Name;
-            Magaz magaz = Databases.GetMagazinlByPosilkaId(SelectedPosilka.ID);
+            Magaz magaz = Databases.GetMagazinByPosilkaId(SelectedPosilka.ID);
             // Name and address are joined by one space, e.g. "Shop 5" and "Main St 3" give "Shop 5
             // Main St 3".
-            SelectedMagazName = magaz.Name+" "+magaz.Addres;
+            SelectedMagazName = magaz.Name+" "+magaz.Address;
 
         }
 
