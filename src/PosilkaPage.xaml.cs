@@ -24,7 +24,7 @@ namespace WpfPostgresql
         {
             try
             {
-                DataContext = new WpfPostgresql.ViewModel.PosilkaViewModel();
+                DataContext = new PosilkaViewModel();
             }
             catch (Exception ex)
             {
